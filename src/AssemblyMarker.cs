@@ -1,0 +1,9 @@
+/// <summary>
+/// Carries no state or behaviour.
+/// </summary>
+internal class AssemblyMarker
+{
+    public AssemblyMarker()
+    {
+    }
+}
