@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// The race screen: its pause button and the panel text that the host shares.
+/// </summary>
+public class GameModel : MonoBehaviour {
+
+	public static GameModel instance;
+	
+	public UIButton pauseBtn;
+	public SpriteText panelText;
+	
+	void Awake () {
+		instance = this;
+	}
+	
+	void Start () {
+		pauseBtn.SetValueChangedDelegate(PauseBtnPressed);
+	}
+	
+	public void PauseBtnPressed (IUIObject Control) {
+		Pause.instance.ShowMenu();
+	}
+	
+	public void displayPanelTextForTheClientBunnies (string str) {
+		panelText.Text = str;
+	}
+}

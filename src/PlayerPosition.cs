@@ -1,0 +1,59 @@
+using UnityEngine;
+
+/// <summary>
+/// Race clock and finish line. A rabbit past finishLineX has reached its target; the player's
+/// own rabbit there, or the end of timeValue in timed play, ends the race.
+/// </summary>
+public class PlayerPosition : MonoBehaviour {
+
+	public static PlayerPosition instance;
+	
+	public bool[] isTargetReached = new bool[CONTROLLER.totalBunnyCount];
+	
+	public float finishLineX = -500.0f;
+	
+	public float raceTime = 0;
+	
+	private bool isRaceRunning = false;
+	
+	void Awake () {
+		instance = this;
+		CONTROLLER.isGameOver = false;
+	}
+	
+	/// <summary>
+	/// Starts the race clock in group play.
+	/// </summary>
+	public void startTheTime () {
+		raceTime = 0;
+		isRaceRunning = true;
+	}
+	
+	/// <summary>
+	/// Starts the race clock in solo play.
+	/// </summary>
+	public void CheckPlayerTags () {
+		startTheTime();
+	}
+	
+	void Update () {
+		if(!isRaceRunning || CONTROLLER.isGameOver) return;
+		
+		raceTime += Time.deltaTime;
+		
+		for(int i = 0; i < isTargetReached.Length; i++)
+		{
+			GameObject bunny = GameObject.Find("CharacterHolder/Bunny" + i);
+			if(bunny != null && !isTargetReached[i] && bunny.transform.localPosition.x <= finishLineX)
+			{
+				isTargetReached[i] = true;
+				if(i == CONTROLLER.myBunny) { CONTROLLER.isGameOver = true; }
+			}
+		}
+		
+		if(CONTROLLER.gameMode == 0 && CONTROLLER.isTimedMode == 1 && raceTime >= CONTROLLER.timeValue)
+		{
+			CONTROLLER.isGameOver = true;
+		}
+	}
+}
