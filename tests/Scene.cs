@@ -104,12 +104,19 @@ public static class Scene
 	public static T Find<T>(string path) where T : class { return GameObject.Find(path).GetComponent<T>(); }
 
 	/// <summary>The MainMenu scene with every menu page; the character page has wired its buttons.</summary>
-	public static void Menu(string store = "googleplay")
+	public static void Menu(string store = "googleplay", Action before = null)
 	{
 		Start(store);
+		if(before != null) before();
 		Prefab<About>("Prefabs/About");
 		Prefab<Instructions>("Prefabs/Instructions");
-		Prefab<Settings>("Prefabs/Settings");
+		Engine.RegisterPrefab("Prefabs/Settings", () =>
+		{
+			Settings page = Child<Settings>(null, "Settings");
+			page.onToggle.gameObject.AddComponent<BoxCollider>();
+			page.offToggle.gameObject.AddComponent<BoxCollider>();
+			return page.gameObject;
+		});
 		Prefab<WifiConnect>("Prefabs/WifiConnect");
 		Prefab<LoadPopUp>("Prefabs/LoadPopUp");
 		Engine.RegisterPrefab("Prefabs/GroupList", () =>
