@@ -54,7 +54,7 @@ public class PlayerList : MonoBehaviour {
 			
 		}
 		
-		if(JavaUnityConnector.playerNameArray.Count>0)
+		if(JavaUnityConnector.playerNameArray != null && JavaUnityConnector.playerNameArray.Count>0)
 		{
 			
 			// A roster longer than playerNameText, or longer than bunnyIndexArray, throws out of

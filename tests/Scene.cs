@@ -139,7 +139,8 @@ public static class Scene
 		Page<GetUserName>("GetUserName");
 		Page<CreateOrJoinGroup>("CreateOrJoinGroup");
 		Page<GetGroupName>("GetGroupName");
-		Page<JoinGroup>("JoinGroup");
+		UIScrollList groups = Page<JoinGroup>("JoinGroup").scrollList;
+		groups.slider = Child<UISlider>(groups.gameObject, "slider");
 		Page<PlayerList>("PlayerList");
 		Page<ChallengeLogin>("ChallengeLogin");
 		Activate();
