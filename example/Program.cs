@@ -33,16 +33,18 @@ public static class PreloaderScene
 		preloader.AddComponent<Preloader>().pinkBg = Add<UIStateToggleBtn>(preloader, "PinkBg");
 		preloader.SetActive(true);
 
-		Add<NavigationBack>(null, "NavigationBack");
+		// The analytics binder and the challenge integrator stay as children of NavigationBack, which
+		// keeps its object across scenes.
+		GameObject kept = Add<NavigationBack>(null, "NavigationBack").gameObject;
 		Add<Utils>(null, "Utils");
 		SoundController sound = Add<SoundController>(null, "SoundController");
 		sound.bgmSound = sound.gameObject.AddComponent<AudioSource>();
 		sound.buttonSound = sound.gameObject.AddComponent<AudioSource>();
 		Add<AdIntegrate>(null, "AdIntegrate");
-		Add<GoogleAnalyticsBinder>(null, "GoogleAnalyticsBinder");
+		Add<GoogleAnalyticsBinder>(kept, "GoogleAnalyticsBinder");
 		Add<FacebookIntegrator>(null, "FacebookIntegrator");
 		Add<JavaUnityConnector>(null, "JavaUnityConnector");
-		Add<PHPChallengeIntegrator>(null, "PHPChallengeIntegrator");
+		Add<PHPChallengeIntegrator>(kept, "PHPChallengeIntegrator");
 	}
 }
 

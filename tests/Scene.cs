@@ -108,17 +108,7 @@ public static class Scene
 	{
 		Start(store);
 		if(before != null) before();
-		Prefab<About>("Prefabs/About");
-		Prefab<Instructions>("Prefabs/Instructions");
-		Engine.RegisterPrefab("Prefabs/Settings", () =>
-		{
-			Settings page = Child<Settings>(null, "Settings");
-			page.onToggle.gameObject.AddComponent<BoxCollider>();
-			page.offToggle.gameObject.AddComponent<BoxCollider>();
-			return page.gameObject;
-		});
-		Prefab<WifiConnect>("Prefabs/WifiConnect");
-		Prefab<LoadPopUp>("Prefabs/LoadPopUp");
+		Pages();
 		Engine.RegisterPrefab("Prefabs/GroupList", () =>
 		{
 			GameObject row = Child<UIListItemContainer>(null, "GroupList").gameObject;
@@ -146,6 +136,64 @@ public static class Scene
 		Activate();
 		Engine.Run(0.6f);
 	}
+
+	/// <summary>The page and popup prefabs that the scripts load.</summary>
+	static void Pages()
+	{
+		Prefab<About>("Prefabs/About");
+		Prefab<Instructions>("Prefabs/Instructions");
+		Engine.RegisterPrefab("Prefabs/Settings", () =>
+		{
+			Settings page = Child<Settings>(null, "Settings");
+			page.onToggle.gameObject.AddComponent<BoxCollider>();
+			page.offToggle.gameObject.AddComponent<BoxCollider>();
+			return page.gameObject;
+		});
+		Prefab<WifiConnect>("Prefabs/WifiConnect");
+		Prefab<LoadPopUp>("Prefabs/LoadPopUp");
+		Prefab<QuitConfirm>("Prefabs/QuitConfirm");
+		Prefab<RestartConfirm>("Prefabs/RestartConfirm");
+		for(int i = 0; i < 3; i++) Prefab<TrackTiler>("Tracks/Track_" + i);
+	}
+
+	/// <summary>Loads the Game level from the menu and builds its scene (solo: googleplay, group: samsung).</summary>
+	public static void Race(int gameMode = 0, Action before = null)
+	{
+		Start(gameMode == 1 ? "samsung" : "googleplay");
+		CONTROLLER.gameMode = gameMode;
+		if(before != null) before();
+		Application.LoadLevel("Game");
+		Engine.Run(0.02f);
+		Build();
+	}
+
+	public static void Build()
+	{
+		Pages();
+		Begin();
+		Page<Camera>("MainCamera");
+		Page<Camera>("Main Camera");
+		GameObject holder = Go("CharacterHolder", null);
+		for(int i = 0; i < 10; i++) Child<SkinnedMeshRenderer>(Child<Animation>(holder, "Bunny" + i).gameObject, "rabbit01");
+		for(int i = 1; i <= 6; i++)
+		{
+			GameObject bike = Go("Bike" + i, holder);
+			foreach(string name in i == 1 || i == 3 ? new[] { "Nitro", "Nitro1", "Exhaust", "Exhaust1" } : new[] { "Nitro", "Exhaust" }) Child<ParticleSystem>(bike, name);
+			Child<ParticleEmitter>(bike, "Smoke_old");
+		}
+		Page<CountDown>("CountDown");
+		Page<GameModel>("GameModel");
+		Page<Pause>("Pause");
+		Page<RotateIntroCam>("RotateIntroCam");
+		Page<PlayerPosition>("PlayerPosition");
+		Page<GpGameOver>("GpGameOver");
+		Page<BunnyMovement>("BunnyMovement");
+		Page<ParticleHandler>("ParticleHandler");
+		Activate();
+		Engine.Run(0.02f);
+	}
+
+	public static GameObject Bunny(int i) { return GameObject.Find("CharacterHolder/Bunny" + i); }
 
 	public static void Tap(UIControl control)
 	{

@@ -142,8 +142,9 @@ namespace UnityEngine
 
 		static void Kill(Object o)
 		{
+			if(o.destroyed) return;
 			GameObject go = o as GameObject;
-			if(go == null)
+			if((object)go == null)
 			{
 				o.destroyed = true;
 				((Component)o).gameObject.components.Remove((Component)o);
