@@ -9,8 +9,8 @@ public class LoadPopUp : MonoBehaviour {
 	
 	public SpriteText messageText;
 	
-	// Use this for initialization
-	void Start () {
+	// Set in Awake, so a message asked for right after the popup is made reaches it.
+	void Awake () {
 	 	
 		instance = this;
 		

@@ -98,7 +98,6 @@ public class ChallengeServer : IDisposable
 
 	public void Dispose()
 	{
-		listener.Stop();
-		listener.Close();
+		if(listener.IsListening) listener.Close();
 	}
 }
