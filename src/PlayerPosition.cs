@@ -16,9 +16,19 @@ public class PlayerPosition : MonoBehaviour {
 	
 	private bool isRaceRunning = false;
 	
+	private GameObject[] bunnyGo = new GameObject[CONTROLLER.totalBunnyCount];
+	
 	void Awake () {
 		instance = this;
 		CONTROLLER.isGameOver = false;
+	}
+	
+	void Start () {
+		// Rabbits left out of the race compare equal to null once removed.
+		for(int i = 0; i < bunnyGo.Length; i++)
+		{
+			bunnyGo[i] = GameObject.Find("CharacterHolder/Bunny" + i);
+		}
 	}
 	
 	/// <summary>
@@ -41,10 +51,9 @@ public class PlayerPosition : MonoBehaviour {
 		
 		raceTime += Time.deltaTime;
 		
-		for(int i = 0; i < isTargetReached.Length; i++)
+		for(int i = 0; i < bunnyGo.Length; i++)
 		{
-			GameObject bunny = GameObject.Find("CharacterHolder/Bunny" + i);
-			if(bunny != null && !isTargetReached[i] && bunny.transform.localPosition.x <= finishLineX)
+			if(bunnyGo[i] != null && !isTargetReached[i] && bunnyGo[i].transform.localPosition.x <= finishLineX)
 			{
 				isTargetReached[i] = true;
 				if(i == CONTROLLER.myBunny) { CONTROLLER.isGameOver = true; }
