@@ -37,14 +37,14 @@ public static class Scene
 			{
 				System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle);
 				foreach(FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-					initial[f] = f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null) is IList l ? new ArrayList(l) : f.GetValue(null);
+					initial[f] = f.GetValue(null);
 			}
 		}
 		foreach(var pair in initial)
 		{
 			object v = pair.Value;
 			if(v is Array a) v = a.Clone();
-			else if(v is ArrayList l) { IList copy = (IList)Activator.CreateInstance(pair.Key.FieldType); foreach(object o in l) copy.Add(o); v = copy; }
+			else if(v is IList l) { IList copy = (IList)Activator.CreateInstance(pair.Key.FieldType); foreach(object o in l) copy.Add(o); v = copy; }
 			else if(v != null && v.GetType().Assembly == typeof(CONTROLLER).Assembly) v = Activator.CreateInstance(v.GetType());
 			pair.Key.SetValue(null, v);
 		}

@@ -114,8 +114,6 @@ public class UIScrollList : MonoBehaviour
 
 	public int Count { get { return items.Count; } }
 
-	public UIListItemContainer GetItem(int index) { return items[index]; }
-
 	public void AddItem(GameObject item)
 	{
 		UIListItemContainer c = item.GetComponent<UIListItemContainer>();
