@@ -216,6 +216,7 @@ public class MainMenu : MonoBehaviour
 	public void showMenu()
 	{
 		CONTROLLER.CurrentPage = "mainmenu";
+		StartCoroutine("setMuteToggle");
 		this.gameObject.transform.localPosition = new Vector3(CONTROLLER.SHOWPOS.x, CONTROLLER.SHOWPOS.y, -0.02f);
 	}
 }

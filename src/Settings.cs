@@ -87,6 +87,7 @@ public class Settings : MonoBehaviour
 			// Any state name other than "off" counts as on.
 			if(stateToggle.StateName == "off") { CONTROLLER.isBgmOn = 0; }
 			else { CONTROLLER.isBgmOn = 1; }
+			SoundController.instance.ToggleSound();
 			SoundController.instance.playButtonSnd();
 			setSoundStatus();
         }

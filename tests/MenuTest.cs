@@ -149,12 +149,14 @@ public class MenuTest
 		page.soundBtn.states = new[] { "on", "off" };
 		Scene.Tap(page.soundBtn);
 		Assert.Equal(0, CONTROLLER.isBgmOn);
+		Assert.False(SoundController.instance.bgmSound.isPlaying);
 		Engine.Run(0.2f);
 		Assert.Equal("OffActive", page.offToggle.StateName);
 		Assert.False(page.offToggle.GetComponent<BoxCollider>().enabled);
 
 		Scene.Tap(page._backBtn);
 		Assert.Equal("0|2|", SavedSettings);
+		Assert.Equal("UnMute", MainMenu.instance.muteBtn.StateName);
 		Assert.Equal("mainmenu", CONTROLLER.CurrentPage);
 		Assert.True(Settings.instance == null);
 	}
