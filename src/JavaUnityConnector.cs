@@ -226,6 +226,11 @@ public class JavaUnityConnector : MonoBehaviour {
 	
 	public void goToGameModeSelection () {
 		
+		groupNameArray = null;
+		playerNameArray =null;
+		playerIndexArray = null;
+		bunnyIndexArray = null;
+		
 		if(MainMenu.instance != null) {
 	
 			MainMenu.instance.showMenu();

@@ -103,6 +103,8 @@ public class JoinGroup : MonoBehaviour {
 		// the slider are turned off and the full height is used.
 		if(JavaUnityConnector.groupNameArray.Count>3)
 		{
+			scrollList.touchScroll = true;
+			scrollList.slider.Hide(false);
 			scrollList.viewableArea = new Vector2(600,390);
 		}else{
 			scrollList.touchScroll = false;

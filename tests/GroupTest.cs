@@ -212,6 +212,50 @@ public class GroupTest
 	}
 
 	[Fact]
+	public void ClosingGroupPlayLeavesANewHostAloneInTheLobby()
+	{
+		Joined();
+		Scene.Tap(JoinButton(0));
+		Scene.Native("goToTheBunnySelection");
+		Scene.Tap(CharacterSelection.instance.continueButton);
+		Scene.Native("goToFinalPlayersList", "CAN_JOIN");
+		Scene.Native("receiveThePlayerBunnyIndexList", "3,5");
+		Scene.Native("receiveThePlayerNameList", "Ann,Bob");
+		Scene.Native("closeTheGroupPlay");
+		Assert.Equal("mainmenu", CONTROLLER.CurrentPage);
+
+		Scene.Tap(MainMenu.instance.menuBtns[1]);
+		GetUserName.instance.UNameInputText.Type("Bunny");
+		Scene.Tap(GetUserName.instance.submitBtn);
+		Scene.Tap(CreateOrJoinGroup.instance.Buttons[0]);
+		GetGroupName.instance.GNameInputText.Type("Foxes");
+		Scene.Tap(GetGroupName.instance.submitBtn);
+		Scene.Tap(CharacterSelection.instance.continueButton);
+		PlayerList lobby = PlayerList.instance;
+		Assert.Equal("Bunny", lobby.playerNameText[0].Text);
+		Assert.Equal(string.Empty, lobby.playerNameText[1].Text);
+		Assert.False(lobby.playNowButton.controlIsEnabled);
+		Scene.Native("receiveThePlayerBunnyIndexList", "0,5");
+		Scene.Native("receiveThePlayerNameList", "Bunny,Bob");
+		Assert.True(lobby.playNowButton.controlIsEnabled);
+	}
+
+	[Fact]
+	public void OnlyAGroupListOfMoreThanThreeScrolls()
+	{
+		Named();
+		Scene.Tap(CreateOrJoinGroup.instance.Buttons[1]);
+		UIScrollList list = JoinGroup.instance.scrollList;
+		Scene.Native("receiveTheGroupNameList", "A:1:0,B:2:1,C:1:2,D:3:0,E:2:1");
+		Assert.Equal(5, list.Count);
+		Assert.True(list.touchScroll);
+		Assert.False(list.slider.IsHidden);
+		Scene.Native("receiveTheGroupNameList", "A:1:0,B:2:1");
+		Assert.False(list.touchScroll);
+		Assert.True(list.slider.IsHidden);
+	}
+
+	[Fact]
 	public void BackKeyWalksBackThroughTheGroupPages()
 	{
 		Joined();
