@@ -19,7 +19,8 @@ public class GameModel : MonoBehaviour {
 	}
 	
 	public void PauseBtnPressed (IUIObject Control) {
-		Pause.instance.ShowMenu();
+		if(CONTROLLER.gameMode == 1) { NavigationBack.instance.showQuitConfirm(); }
+		else { Pause.instance.ShowMenu(); }
 	}
 	
 	public void displayPanelTextForTheClientBunnies (string str) {

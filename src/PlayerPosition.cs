@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Race clock and finish line. A rabbit past finishLineX has reached its target; the player's
-/// own rabbit there, or the end of timeValue in timed play, ends the race.
+/// Race clock and finish line. A rabbit past finishLineX has reached its target, and the player's
+/// own rabbit there ends the race; in solo timed play the clock alone ends it, at timeValue.
 /// </summary>
 public class PlayerPosition : MonoBehaviour {
 
@@ -50,17 +50,18 @@ public class PlayerPosition : MonoBehaviour {
 		if(!isRaceRunning || CONTROLLER.isGameOver) return;
 		
 		raceTime += Time.deltaTime;
+		bool isSoloTimed = CONTROLLER.gameMode == 0 && CONTROLLER.isTimedMode == 1;
 		
 		for(int i = 0; i < bunnyGo.Length; i++)
 		{
-			if(bunnyGo[i] != null && !isTargetReached[i] && bunnyGo[i].transform.localPosition.x <= finishLineX)
+			if(!isSoloTimed && bunnyGo[i] != null && !isTargetReached[i] && bunnyGo[i].transform.localPosition.x <= finishLineX)
 			{
 				isTargetReached[i] = true;
 				if(i == CONTROLLER.myBunny) { CONTROLLER.isGameOver = true; }
 			}
 		}
 		
-		if(CONTROLLER.gameMode == 0 && CONTROLLER.isTimedMode == 1 && raceTime >= CONTROLLER.timeValue)
+		if(isSoloTimed && raceTime >= CONTROLLER.timeValue)
 		{
 			CONTROLLER.isGameOver = true;
 		}

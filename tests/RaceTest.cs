@@ -145,13 +145,19 @@ public class RaceTest
 	}
 
 	[Fact]
-	public void TimedRaceEndsWhenTheTimeIsUp()
+	public void TimedRaceRunsItsTimePastTheFinishLine()
 	{
-		Scene.Race(0, () => { CONTROLLER.isTimedMode = 1; CONTROLLER.timeValue = 5; });
-		Engine.Run(6.3f + 4.8f);
+		Scene.Race(0, () => { CONTROLLER.isTimedMode = 1; CONTROLLER.timeValue = 120; });
+		Engine.Run(6.3f);
+		while(PlayerPosition.instance.raceTime < 118f && !CONTROLLER.isGameOver) { Word(30); Engine.Run(2f); }
+		float x1 = X(1);
+		Engine.Run(119.8f - PlayerPosition.instance.raceTime);
 		Assert.False(CONTROLLER.isGameOver);
+		Assert.True(X(1) < x1);
+		for(int i = 0; i < 6; i++) Assert.True(X(i) < PlayerPosition.instance.finishLineX, "rabbit " + i + " at " + X(i));
 		Engine.Run(0.4f);
 		Assert.True(CONTROLLER.isGameOver);
+		Assert.Equal(120f, PlayerPosition.instance.raceTime, 0.05f);
 	}
 
 	/// <summary>A group race of rabbits 3 and 5 (the player), started by the native layer.</summary>
@@ -274,6 +280,18 @@ public class RaceTest
 		Scene.Tap(ErrorPopup.instance.OkButton);
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Pause.instance.isGamePaused);
+		Assert.Equal("ingame", CONTROLLER.CurrentPage);
+	}
+
+	[Fact]
+	public void GroupPauseButtonAsksToQuitAndKeepsTheClock()
+	{
+		GroupStarted();
+		Scene.Tap(GameModel.instance.pauseBtn);
+		Engine.Run(0.02f);
+		Assert.Equal("quitconfirm", CONTROLLER.CurrentPage);
+		Assert.Equal(1, Time.timeScale);
+		Scene.Tap(QuitConfirm.instance.noBtn);
 		Assert.Equal("ingame", CONTROLLER.CurrentPage);
 	}
 
