@@ -13,7 +13,6 @@ public interface IUIObject
 
 public interface IKeyFocusable
 {
-	string Content { get; }
 }
 
 public delegate void EZValueChangedDelegate(IUIObject obj);
@@ -78,8 +77,6 @@ public class UITextField : UIControl, IKeyFocusable
 
 	EZKeyboardCommitDelegate commit;
 	FocusDelegate focus;
-
-	public string Content { get { return Text; } }
 
 	public void SetCommitDelegate(EZKeyboardCommitDelegate del) { commit = del; }
 

@@ -92,7 +92,6 @@ namespace UnityEngine
 			quitRequested = false;
 			Time.time = 0;
 			Time.timeScale = 1;
-			Application.loadedLevel = 0;
 			Application.loadedLevelName = "Preloader";
 			SetScreen(800, 480);
 			Random.generator = new System.Random(1);
@@ -167,7 +166,6 @@ namespace UnityEngine
 			{
 				if(go.transform.parent == null && !go.keep && !go.destroyed) Kill(go);
 			}
-			Application.loadedLevel = index;
 			Application.loadedLevelName = names[index];
 			Debug.Log("Loaded level " + names[index]);
 		}

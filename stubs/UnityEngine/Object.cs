@@ -66,8 +66,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return this; } }
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -111,11 +109,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponents<T>() where T : class
-		{
-			return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
-		}
-
 		public Component GetComponent(string type)
 		{
 			foreach(Component c in components)
@@ -129,8 +122,6 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
 
 		public void SendMessage(string methodName, object value)
 		{
@@ -173,11 +164,7 @@ namespace UnityEngine
 
 		public Component GetComponent(string type) { return gameObject.GetComponent(type); }
 
-		public Animation animation { get { return gameObject.animation; } }
-
 		public Renderer renderer { get { return gameObject.renderer; } }
-
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Transform : Component, IEnumerable

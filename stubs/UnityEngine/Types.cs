@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
@@ -50,7 +49,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName = "Preloader";
-		public static int loadedLevel;
 
 		// The stand-in plays the phone.
 		public static bool isEditor { get { return false; } }
