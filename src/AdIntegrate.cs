@@ -52,7 +52,7 @@ public class AdIntegrate : MonoBehaviour
 		// the flag is set here, so AdHub starts once.
 		if(CONTROLLER.isFreeVersion && 
 		   !CONTROLLER.receivedAdEvent &&
-		   currentAppState == Application.internetReachability)  
+		   currentAppState != NetworkReachability.NotReachable)  
 		{
 			if(CONTROLLER.STORE == "samsung")
 			{

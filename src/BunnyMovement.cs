@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class BunnyMovement : MonoBehaviour {
@@ -194,12 +195,12 @@ public class BunnyMovement : MonoBehaviour {
 			{
 				float varTempPos = bunnyGo[CONTROLLER.myBunny].transform.localPosition.z;
 				bunnyGo[CONTROLLER.myBunny].transform.localPosition = new Vector3(bunnyGo[CONTROLLER.myBunny].transform.localPosition.x, bunnyGo[CONTROLLER.myBunny].transform.localPosition.y, bunnyInitZPositionForSinglePlay[0]);
-				bunnyGo[0].transform.localPosition = new Vector3(bunnyGo[CONTROLLER.myBunny].transform.localPosition.x, bunnyGo[CONTROLLER.myBunny].transform.localPosition.y, varTempPos);
+				bunnyGo[0].transform.localPosition = new Vector3(bunnyGo[0].transform.localPosition.x, bunnyGo[0].transform.localPosition.y, varTempPos);
 			}
 		}
 		// The camera keeps this offset from the player's rabbit x, and movement adds the rabbit's
 		// x to it each step.
-		initCamXPos = mainCamera.transform.position.x + bunnyGo[CONTROLLER.myBunny].transform.localPosition.x;
+		initCamXPos = mainCamera.transform.position.x - bunnyGo[CONTROLLER.myBunny].transform.localPosition.x;
 		randomizeBunnyAnimation();
 	}
 	private void randomizeBunnyAnimation()
@@ -273,7 +274,7 @@ public class BunnyMovement : MonoBehaviour {
 		{
 			// Bridge messages are comma separated, with the rabbit index first.
 			UnityJavaBridge.setTheBunnyAnimation(bunnyIndex + "," + myBunnyAnimLabel);			
-			UnityJavaBridge.setMyWordSpeedAndDelayVariableForOthers( bunnyIndex + "," + bunnyGo[bunnyIndex].transform.localPosition.x + "," + totalDistanceCovered[bunnyIndex]);			
+			UnityJavaBridge.setMyWordSpeedAndDelayVariableForOthers( bunnyIndex + "," + bunnyGo[bunnyIndex].transform.localPosition.x.ToString(CultureInfo.InvariantCulture) + "," + totalDistanceCovered[bunnyIndex].ToString(CultureInfo.InvariantCulture));			
 		}
 	}
 	public void SetPlayerTime (int playerNumber)
@@ -342,7 +343,7 @@ public class BunnyMovement : MonoBehaviour {
 						{
 							if(CONTROLLER.gameMode == 1)
 							{	
-								UnityJavaBridge.setMyFinalXPos(i + "," + bunnyGo[i].transform.localPosition.x );
+								UnityJavaBridge.setMyFinalXPos(i + "," + bunnyGo[i].transform.localPosition.x.ToString(CultureInfo.InvariantCulture) );
 							}
 							CONTROLLER.canBunnyMove = false;
 							accelerationVal[i] = 0;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Receiver for string callbacks from the native layer, which calls these public methods by name.
@@ -173,8 +174,8 @@ public class JavaUnityConnector : MonoBehaviour {
 		ArrayList values = new ArrayList(str.Split(','));
 		
 		int speedVariable = int.Parse(values[0] as string);
-		float min_delay = float.Parse(values[1] as string);
-		float max_delay = float.Parse(values[2] as string);
+		float min_delay = float.Parse(values[1] as string, CultureInfo.InvariantCulture);
+		float max_delay = float.Parse(values[2] as string, CultureInfo.InvariantCulture);
 		
 		Debug.Log ("receiveTheWordSpeedAndDelayVariable :: "+speedVariable + " :: "+max_delay);
 		
@@ -201,7 +202,7 @@ public class JavaUnityConnector : MonoBehaviour {
 		
 		ArrayList values = new ArrayList(str.Split(','));
 		int index = int.Parse(values[0] as string);
-		float x = float.Parse(values[1] as string);
+		float x = float.Parse(values[1] as string, CultureInfo.InvariantCulture);
 		
 		BunnyMovement.instance.setTheBunnyFinalXPos (index, x);
 		

@@ -144,6 +144,7 @@ public class PHPChallengeIntegrator : MonoBehaviour
 		XMLReader.PHPChallengeHandler = gameObject ;
 		if(Application.isEditor) {
 			if (download.error != null) {
+				ShowLoader(10);
 				ShowErrorPopUp("You have lost connection to our server. Please check your internet connection.");
 			}
 			else {
@@ -152,6 +153,7 @@ public class PHPChallengeIntegrator : MonoBehaviour
 		}
 		else {
 			if (!string.IsNullOrEmpty(download.error)) {
+				ShowLoader(10);
 				ShowErrorPopUp("You have lost connection to our server. Please check your internet connection.");
 			}
 			else {
@@ -236,12 +238,18 @@ public class PHPChallengeIntegrator : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Only -1 and 1 are handled; any other status leaves the loader open with no message.
+	/// -1 means a connection failure and 0 a wrong email or password; both close the loader before
+	/// showing the error.
 	/// </summary>
 	public void EmailLoginResponse(int status)
 	{
 		if (status == -1) {
+			ShowLoader(10);
 			ShowErrorPopUp("You have lost connection to our server. Please check your internet connection.");
+		}
+		else if (status == 0) {
+			ShowLoader(10);
+			ShowErrorPopUp("We are unable to locate your email login. Please check your email ID and password.\nIf you are a new user please sign up using your email or using Facebook.");
 		}
 		else if (status == 1) {
 			Debug.Log ("EMAIL AND PASSWORD VALIDATED");

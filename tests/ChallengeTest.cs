@@ -73,6 +73,10 @@ public class ChallengeTest : IDisposable
 		server.Dispose();
 		SignUp("ann@example.com");
 		Assert.Equal(LostConnection, Error);
+		SignIn("ann@example.com", "secret");
+		Engine.Run(0.5f);
+		Assert.True(LoadPopUp.instance == null);
+		Assert.Equal(LostConnection, Error);
 	}
 
 	[Fact]
@@ -81,6 +85,12 @@ public class ChallengeTest : IDisposable
 		server.accounts.Add(new ChallengeServer.Account { email = "ann@example.com", password = "secret", uid = "1" });
 		SignIn("bob@example.com", "secret");
 		Assert.Equal("Authenticating email with password...", LoadPopUp.instance.messageText.Text);
+		Engine.Run(0.5f);
+		Assert.True(LoadPopUp.instance == null);
+		Assert.StartsWith("We are unable to locate your email login.", Error);
+		Assert.False(CONTROLLER.ChallengeLoginData.isLoggedIn);
+
+		SignIn("ann@example.com", "wrong");
 		Engine.Run(0.5f);
 		Assert.True(LoadPopUp.instance == null);
 		Assert.StartsWith("We are unable to locate your email login.", Error);

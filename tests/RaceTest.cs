@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -20,6 +21,15 @@ public class RaceTest
 	static float X(int bunny) { return Scene.Bunny(bunny).transform.localPosition.x; }
 
 	static Animation Anim(int bunny) { return Scene.Bunny(bunny).animation; }
+
+	/// <summary>Runs on a phone whose locale writes decimals with a comma.</summary>
+	static void CommaLocale(System.Action play)
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { play(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
 
 	[Fact]
 	public void SoloCountdownRunsAfterTheIntroAndStartsTheRace()
@@ -95,6 +105,12 @@ public class RaceTest
 		Assert.Equal(-30f, X(2), 3);
 		Assert.False(CONTROLLER.canBunnyMove);
 		Assert.StartsWith("idle_", Anim(2).clip);
+
+		Scene.Race(0, () => CONTROLLER.myBunny = 2, () => Scene.Bunny(2).transform.localPosition = new Vector3(5, 0, 0));
+		Engine.Run(6.3f);
+		Word(30);
+		Engine.Run(1f);
+		Assert.Equal(X(2) - 5, GameObject.Find("Main Camera").transform.position.x, 3);
 	}
 
 	[Fact]
@@ -184,6 +200,14 @@ public class RaceTest
 		Assert.StartsWith("idle_", Anim(3).clip);
 		Scene.Native("receiveFinalXPos", "3,-30");
 		Assert.Equal(-30f, X(3));
+
+		CommaLocale(() =>
+		{
+			Scene.Native("receiveTheWordSpeedAndDelayVariable", "3,-30.5,40");
+			Assert.Equal(-30.5f, X(3));
+			Scene.Native("receiveFinalXPos", "3,-40.5");
+			Assert.Equal(-40.5f, X(3));
+		});
 	}
 
 	[Fact]
@@ -195,6 +219,9 @@ public class RaceTest
 		Assert.Contains("setMyWordSpeedAndDelayVariableForOthers(5,0,12)", Scene.JavaCalls);
 		Assert.Contains("setTheBunnyAnimation(5,", Scene.JavaCalls);
 		Assert.Contains("setMyFinalXPos(5,-12)", Scene.JavaCalls);
+		CommaLocale(() => { Word(0.5f); Engine.Run(1f); });
+		Assert.Contains("setMyWordSpeedAndDelayVariableForOthers(5,-12,12.5)", Scene.JavaCalls);
+		Assert.Contains("setMyFinalXPos(5,-12.5)", Scene.JavaCalls);
 
 		Scene.Native("receiveTheResultList", "Bob,Ann");
 		Assert.Equal("ingame", CONTROLLER.CurrentPage);

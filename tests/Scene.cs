@@ -157,17 +157,18 @@ public static class Scene
 	}
 
 	/// <summary>Loads the Game level from the menu and builds its scene (solo: googleplay, group: samsung).</summary>
-	public static void Race(int gameMode = 0, Action before = null)
+	public static void Race(int gameMode = 0, Action before = null, Action built = null)
 	{
 		Start(gameMode == 1 ? "samsung" : "googleplay");
 		CONTROLLER.gameMode = gameMode;
 		if(before != null) before();
 		Application.LoadLevel("Game");
 		Engine.Run(0.02f);
-		Build();
+		Build(built);
 	}
 
-	public static void Build()
+	/// <summary>The Game scene; built runs on its objects before they wake.</summary>
+	public static void Build(Action built = null)
 	{
 		Pages();
 		Begin();
@@ -189,6 +190,7 @@ public static class Scene
 		Page<GpGameOver>("GpGameOver");
 		Page<BunnyMovement>("BunnyMovement");
 		Page<ParticleHandler>("ParticleHandler");
+		if(built != null) built();
 		Activate();
 		Engine.Run(0.02f);
 	}
