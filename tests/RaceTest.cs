@@ -6,9 +6,9 @@ using Xunit;
 public class RaceTest
 {
 	/// <summary>A solo race through the intro and the countdown, started.</summary>
-	static void Started(int bunny = 0, int difficulty = 1)
+	static void Started(int bunny = 0, int difficulty = 1, System.Action built = null)
 	{
-		Scene.Race(0, () => { CONTROLLER.myBunny = bunny; CONTROLLER.difficultyLevel = difficulty; });
+		Scene.Race(0, () => { CONTROLLER.myBunny = bunny; CONTROLLER.difficultyLevel = difficulty; }, built);
 		Engine.Run(6.3f);
 	}
 
@@ -106,8 +106,7 @@ public class RaceTest
 		Assert.False(CONTROLLER.canBunnyMove);
 		Assert.StartsWith("idle_", Anim(2).clip);
 
-		Scene.Race(0, () => CONTROLLER.myBunny = 2, () => Scene.Bunny(2).transform.localPosition = new Vector3(5, 0, 0));
-		Engine.Run(6.3f);
+		Started(2, 1, () => Scene.Bunny(2).transform.localPosition = new Vector3(5, 0, 0));
 		Word(30);
 		Engine.Run(1f);
 		Assert.Equal(X(2) - 5, GameObject.Find("Main Camera").transform.position.x, 3);
