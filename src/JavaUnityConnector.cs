@@ -169,17 +169,17 @@ public class JavaUnityConnector : MonoBehaviour {
 			
 		Debug.Log ("receiveTheWordSpeedAndDelayVariable :: "+str);
 		
-		// Expects "speed,minDelay,maxDelay", for example "3,0.5,1.5". Fewer fields throw before
+		// Expects "bunnyIndex,x,distance", for example "3,-10.5,12". Fewer fields throw before
 		// anything is applied.
 		ArrayList values = new ArrayList(str.Split(','));
 		
-		int speedVariable = int.Parse(values[0] as string);
-		float min_delay = float.Parse(values[1] as string, CultureInfo.InvariantCulture);
-		float max_delay = float.Parse(values[2] as string, CultureInfo.InvariantCulture);
+		int bunnyIndex = int.Parse(values[0] as string);
+		float bufferX = float.Parse(values[1] as string, CultureInfo.InvariantCulture);
+		float distance = float.Parse(values[2] as string, CultureInfo.InvariantCulture);
 		
-		Debug.Log ("receiveTheWordSpeedAndDelayVariable :: "+speedVariable + " :: "+max_delay);
+		Debug.Log ("receiveTheWordSpeedAndDelayVariable :: "+bunnyIndex + " :: "+distance);
 		
-		BunnyMovement.instance.getOpponentPlayersWordSpeedAndDelayVariable(speedVariable, min_delay, max_delay);
+		BunnyMovement.instance.getOpponentPlayersWordSpeedAndDelayVariable(bunnyIndex, bufferX, distance);
 	}
 	
 	public void receiveTheBunnyAnimation (string str) {
