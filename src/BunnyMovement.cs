@@ -133,7 +133,7 @@ public class BunnyMovement : MonoBehaviour {
 		}
 		if(CONTROLLER.gameMode == 1)
 		{
-			int flag = 0;
+			int laneIndex = 0;
 			for(int i=0; i<bunnyGo.Length;i++)
 			{
 				bool flagForBunnyExists = false;
@@ -143,10 +143,10 @@ public class BunnyMovement : MonoBehaviour {
 					if(i.ToString() == tempIndex)
 					{
 						flagForBunnyExists = true;
-						// Joined rabbits take the start lanes in the order they are found, so flag
-						// counts only the rabbits that matched.
-						bunnyGo[i].transform.localPosition = new Vector3(bunnyGo[i].transform.localPosition.x, bunnyGo[i].transform.localPosition.y, bunnyInitZPosition[flag]);
-						flag++;
+						// Joined rabbits take the start lanes in the order they are found, so
+						// laneIndex counts only the rabbits that matched.
+						bunnyGo[i].transform.localPosition = new Vector3(bunnyGo[i].transform.localPosition.x, bunnyGo[i].transform.localPosition.y, bunnyInitZPosition[laneIndex]);
+						laneIndex++;
 						break;
 					}
 				}
@@ -157,7 +157,7 @@ public class BunnyMovement : MonoBehaviour {
 			}
 		}else
 		{
-			int flag = 0;
+			int laneIndex = 0;
 			// When the player's rabbit is outside the first totalBunnyInRace indexes, it replaces
 			// slot 0 so that it still gets a lane.
 			if(CONTROLLER.myBunny > (CONTROLLER.totalBunnyInRace-1) )
@@ -174,8 +174,8 @@ public class BunnyMovement : MonoBehaviour {
 					if(i==tempIndex)
 					{
 						flagForBunnyExists = true;
-						bunnyGo[i].transform.localPosition = new Vector3(bunnyGo[i].transform.localPosition.x, bunnyGo[i].transform.localPosition.y, bunnyInitZPositionForSinglePlay[flag]);
-						flag++;
+						bunnyGo[i].transform.localPosition = new Vector3(bunnyGo[i].transform.localPosition.x, bunnyGo[i].transform.localPosition.y, bunnyInitZPositionForSinglePlay[laneIndex]);
+						laneIndex++;
 						break;
 					}
 				}

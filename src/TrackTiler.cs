@@ -9,7 +9,7 @@ public class TrackTiler : MonoBehaviour {
     public GameObject track1; 
     public GameObject track2;
     GameObject playerPos;
-    bool flag;
+    bool canMoveTrack;
     float dist;
     int track = 1;
     /// <summary>
@@ -30,9 +30,9 @@ public class TrackTiler : MonoBehaviour {
             // (-900, 0]. At x = -1005, dist is -105.
             dist = Mathf.Round(playerPos.transform.localPosition.x % 900);
 
-        // flag makes this fire only once per 900-unit window. It is reset only after dist comes
-        // back into (-20, 0], near the next boundary.
-        if (dist < -100 && dist > -120 && flag)
+        // canMoveTrack makes this fire only once per 900-unit window. It is reset only after dist
+        // comes back into (-20, 0], near the next boundary.
+        if (dist < -100 && dist > -120 && canMoveTrack)
         {        
 
             // Alternates which piece moves so that each is moved every other time.
@@ -47,10 +47,10 @@ public class TrackTiler : MonoBehaviour {
                 track2.gameObject.transform.localPosition = new Vector3(track2.gameObject.transform.localPosition.x - trackLength, track2.gameObject.transform.localPosition.y, track2.gameObject.transform.localPosition.z);                                                       
             }  
             
-            flag = false;
+            canMoveTrack = false;
         }
 
-        if (dist <= 0 && dist > -20 && !flag)
-            flag = true;
+        if (dist <= 0 && dist > -20 && !canMoveTrack)
+            canMoveTrack = true;
 	}
 }
