@@ -64,8 +64,7 @@ public class Difficulty : MonoBehaviour {
 		if (tempSender != null)
 		{
             SoundController.instance.playButtonSnd();
-			int dl = (int)tempSender.Data;
-			CONTROLLER.difficultyLevel = dl;
+			CONTROLLER.difficultyLevel = (int)tempSender.Data;
 		}
 		
 		// Runs even for a null control, so the radio button shown matches the current difficulty.

@@ -197,7 +197,7 @@ public class PHPChallengeIntegrator : MonoBehaviour
 	public void EmailRegisterResponse(Dictionary<string, object> htable)
 	{
 		Debug.Log(htable["1"]);
-		Debug.Log((string)htable["2"]);
+		Debug.Log(htable["2"]);
 		Debug.Log(htable["3"]);
 		
 		// Key "3" equal to -1 marks a failed exchange; keys "1" and "2" are only read after that

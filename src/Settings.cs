@@ -74,8 +74,7 @@ public class Settings : MonoBehaviour
         {
 			SoundController.instance.playButtonSnd();
 			// The radio index is the difficulty level: 0, 1 or 2.
-			int txt = (int)Radio.Data;
-			CONTROLLER.difficultyLevel = txt;
+			CONTROLLER.difficultyLevel = (int)Radio.Data;
         }
 	}
 	

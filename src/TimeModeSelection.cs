@@ -50,13 +50,13 @@ public class TimeModeSelection : MonoBehaviour
         if (Radio != null)
         {
 			SoundController.instance.playButtonSnd();
-			int txt = (int)Radio.Data;
-			if(txt > 0)
+			int radioIndex = (int)Radio.Data;
+			if(radioIndex > 0)
 			{
 				CONTROLLER.isTimedMode = 1; 
 				// Radio 0 is race mode, and radios 1..3 use timedValue[0..2]; e.g. radio 2 gives
 				// 5*60 = 300 seconds.
-				CONTROLLER.timeValue = CONTROLLER.timedValue[txt - 1] * 60;
+				CONTROLLER.timeValue = CONTROLLER.timedValue[radioIndex - 1] * 60;
 			}
 			else  { CONTROLLER.isTimedMode = 0; } //race mode
 			radioFlag = true;
