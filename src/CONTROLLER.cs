@@ -44,7 +44,7 @@ public class CONTROLLER
 	public static string wiFiSubNetName = string.Empty;
 	public static int myGroupPlayIndex = 0;
 	public static int myScore = 0;
-	public static int[] opponentScore = new int[10];
+	public static int[] opponentScore = new int[totalBunnyCount];
 	
 	public static bool isGameOver = false;
 	public static bool introIsNotRunning = false;

@@ -18,11 +18,11 @@ public class CharacterSelection : MonoBehaviour {
     private Camera bunnyCam;
     private Camera renderCamera;
     /// <summary>
-    /// Both arrays hold ten entries, one per "BunnyN" child of 03_CharacterHolder, and every loop
-    /// and wrap below assumes that count.
+    /// Both arrays hold totalBunnyCount (ten) entries, one per "BunnyN" child of 03_CharacterHolder,
+    /// and every loop and wrap below assumes that count.
     /// </summary>
-    private GameObject[] bunnyGo = new GameObject[10];
-    private SkinnedMeshRenderer[] bunnySkin = new SkinnedMeshRenderer[10];
+    private GameObject[] bunnyGo = new GameObject[CONTROLLER.totalBunnyCount];
+    private SkinnedMeshRenderer[] bunnySkin = new SkinnedMeshRenderer[CONTROLLER.totalBunnyCount];
 
     protected void Awake()
     {
@@ -37,7 +37,7 @@ public class CharacterSelection : MonoBehaviour {
 	void Start () {
         int i = 0;
 
-        for(i = 0; i < 10; i++)
+        for(i = 0; i < CONTROLLER.totalBunnyCount; i++)
         {
             bunnyGo[i] = GameObject.Find("03_CharacterHolder/Bunny"+i);
             bunnySkin[i] = GameObject.Find("03_CharacterHolder/Bunny"+i+"/rabbit01").GetComponent("SkinnedMeshRenderer") as SkinnedMeshRenderer;
@@ -72,7 +72,7 @@ public class CharacterSelection : MonoBehaviour {
             SoundController.instance.playButtonSnd();
 			CONTROLLER.myBunny = CONTROLLER.myBunny + 1;
             // Wraps the index so it stays within 0..9, e.g. bunny 9 plus one gives 0.
-            if(CONTROLLER.myBunny >= 10)
+            if(CONTROLLER.myBunny >= CONTROLLER.totalBunnyCount)
             {
                 CONTROLLER.myBunny = 0;
             }
@@ -194,7 +194,7 @@ public class CharacterSelection : MonoBehaviour {
 	{
         int i = 0;
 
-        for(i = 0; i < 10; i++)
+        for(i = 0; i < CONTROLLER.totalBunnyCount; i++)
         {
             if(i == CONTROLLER.myBunny)
             {
@@ -225,7 +225,7 @@ public class CharacterSelection : MonoBehaviour {
             aIndex = "idle_"+animIndex;
         }
         
-        for(i = 0; i < 10; i++)
+        for(i = 0; i < CONTROLLER.totalBunnyCount; i++)
         {
             bunnyGo[i].animation.CrossFade(aIndex,0.3f);
         }
