@@ -141,7 +141,7 @@ public class GetUserName : MonoBehaviour {
 		CONTROLLER.CurrentPage = "inputusernamepage";
 		
 		JoinGroup.instance.hideMe();
-		base.gameObject.transform.localPosition = new Vector3(CONTROLLER.SHOWPOS.x,CONTROLLER.SHOWPOS.y,-0.02f);
+		gameObject.transform.localPosition = new Vector3(CONTROLLER.SHOWPOS.x,CONTROLLER.SHOWPOS.y,-0.02f);
 		
 		Vector2 currentResolution = new Vector2(Screen.width, Screen.height);
         Vector3 pos = new Vector3(0.0f,0.0f,0.0f);
@@ -154,6 +154,6 @@ public class GetUserName : MonoBehaviour {
 	}
 	
 	public void hideMe () {
-		base.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
+		gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 	}	
 }

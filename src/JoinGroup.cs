@@ -208,7 +208,7 @@ public class JoinGroup : MonoBehaviour {
 		
 		displayGroupNames ("Please wait \n Scanning groups . . .");
 		
-		base.gameObject.transform.localPosition = new Vector3(CONTROLLER.SHOWPOS.x,CONTROLLER.SHOWPOS.y,-0.02f);
+		gameObject.transform.localPosition = new Vector3(CONTROLLER.SHOWPOS.x,CONTROLLER.SHOWPOS.y,-0.02f);
 			
 		Vector2 currentResolution = new Vector2(Screen.width, Screen.height);
         Vector3 pos = new Vector3(0.0f,0.0f,0.0f);
@@ -220,7 +220,7 @@ public class JoinGroup : MonoBehaviour {
 	
 	public void hideMe () {
 		
-		base.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
+		gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		
 	}
 

@@ -18,7 +18,7 @@ public class WifiConnect : MonoBehaviour {
 		// closes.
 		CONTROLLER.CurrentPage = string.Empty;
 		
-		base.gameObject.transform.localPosition = new Vector3(0,0,-0.04f);
+		gameObject.transform.localPosition = new Vector3(0,0,-0.04f);
 	}
 	
 	protected void Start (){
@@ -68,7 +68,7 @@ public class WifiConnect : MonoBehaviour {
 			}
 		}
 		
-		base.gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
+		gameObject.transform.localPosition = CONTROLLER.HIDEPOS;
 		Destroy(gameObject);
 		
 		Resources.UnloadUnusedAssets();
