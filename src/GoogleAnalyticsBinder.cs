@@ -35,7 +35,7 @@ public class GoogleAnalyticsBinder : MonoBehaviour
 			// For 1.3f the text is "1.3", three characters, so ".0" is added only to shorter texts
 			// like "1".
 			string gameVersion = string.Empty + 1.3f;
-			if(gameVersion.Length < 2 || gameVersion.Length < 3)
+			if(gameVersion.Length < 3)
 			{
 				gameVersion = string.Empty + 1.3f + ".0";
 			}
