@@ -18,8 +18,8 @@ public class CharacterSelection : MonoBehaviour {
     private Camera bunnyCam;
     private Camera renderCamera;
     /// <summary>
-    /// Both arrays hold totalBunnyCount (ten) entries, one per "BunnyN" child of 03_CharacterHolder,
-    /// and every loop and wrap below assumes that count.
+    /// Both arrays hold totalBunnyCount (ten) entries, one per "BunnyN" child of
+    /// 03_CharacterHolder, and every loop and wrap below assumes that count.
     /// </summary>
     private GameObject[] bunnyGo = new GameObject[CONTROLLER.totalBunnyCount];
     private SkinnedMeshRenderer[] bunnySkin = new SkinnedMeshRenderer[CONTROLLER.totalBunnyCount];
